@@ -1,0 +1,8 @@
+using UnityEngine;
+using System.Timers;
+
+using UnityEngine.UI;
+
+public class TorvaBexEaseHelper : MonoBehaviour {
+	
+}
