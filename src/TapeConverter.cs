@@ -49,7 +49,12 @@ public class TapeConverter : MonoBehaviour {
 	}
 
 	public void ConvertTape(GucciPhysicsObject gPhys) {
-		
+		// The prefab is kept inactive (see Start), so each new tape is switched on where it spawns.
+		GameObject tape = Instantiate(tapePrefab, tapeSpawnPoint.position, tapeSpawnPoint.rotation);
+		tape.SetActive(true);
+		AudioClipUtil.PlayClip(convertSFXClip, 1f, false, 1f, 0f);
+		RemoveGPhysFromList(gPhys);
+		Destroy(gPhys.gameObject);
 	}
 
 	private IEnumerator TryPlayConversion() {
