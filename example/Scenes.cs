@@ -82,7 +82,10 @@ public static class Scenes
 
     static void BuildEngineClean()
     {
-        RM rm = Make("RM").AddComponent<RM>();
+        // Inactive until its cameras are set, as a scene's fields are in place before Awake.
+        GameObject rmObject = Make("RM");
+        rmObject.SetActive(false);
+        RM rm = rmObject.AddComponent<RM>();
         GameObject player = Make("Player", null, "Player");
         Camera playerCam = Add<Camera>("PlayerCamera", player.transform);
         playerCam.gameObject.AddComponent<AudioListener>();
@@ -90,6 +93,7 @@ public static class Scenes
         cutsceneCam.gameObject.AddComponent<AmplifyColorEffect>();
         rm.playerCamera = playerCam;
         rm.cutsceneCamera = cutsceneCam;
+        rmObject.SetActive(true);
 
         ControlManager control = Add<ControlManager>("ControlManager");
         control.drifter = player.AddComponent<FirstPersonDrifter>();
