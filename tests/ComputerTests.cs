@@ -65,18 +65,16 @@ public class ComputerTests : GameTest
         JamesComputer computer = Make<JamesComputer>("Memory", false);
         computer.jamesButtons = new[] { 6, 3, 5 }.Select(size => new JamesSpecialButton
         {
-            b = Make<Button>("Program"), img = Make<Image>("Icon"), sizeText = Make<Text>("Size"), size = size, activated = false
+            b = Make<Button>("Program"), img = Make<Image>("Icon"), sizeText = Make<Text>("Size"), size = size, activated = size == 6
         }).ToArray();
-        computer.jamesButtons[0].activated = true;
         computer.slider = Make<Slider>("Slider");
         computer.sliderImg = Make<Image>("SliderImage");
         computer.memoryText = Make<Text>("Free");
         computer.memoryText2 = Make<Text>("Free2");
         computer.activatedColor = Color.green;
-        computer.deactivatedColor = Color.red;
+        computer.deactivatedColor = computer.flashTextColor = Color.red;
         computer.deactivatedButAvailableColor = Color.blue;
         computer.textColor = Color.white;
-        computer.flashTextColor = Color.red;
         computer.failSound = Clip("fail");
         computer.correctButton = 1;
         int correct = 0;

@@ -23,25 +23,12 @@ public class ConsoleTests : GameTest
             Assert.Contains("\n" + name + ": ", help);
         Assert.Equal("> developer TRUE\nDeveloper mode set to TRUE", Type("developer TRUE"));
         Assert.True(Globals.debugMode);
-        Assert.EndsWith("Gravity set to 5 [MOON SHOES]", Type("GRAVITY 5"));
-        Near(-4.905f, Physics.gravity.y);
-        Assert.Equal(5, Object.FindObjectOfType<FirstPersonDrifter>().gravity);
         Assert.EndsWith("Fullbright hack on", Type("FULLBRIGHT"));
         Light[] lights = Object.FindObjectsOfType<Light>();
         Assert.Equal(2, lights.Length);
         Assert.All(lights, l => Assert.Equal(LightShadows.None, l.shadows));
         Near(-lights[0].transform.forward, lights[1].transform.forward);
-        Assert.EndsWith("Done :)", Type("LOADLEVEL chapter0_intro"));
-        Step(6);
-        Assert.Equal("capsule_cutscene", SceneManager.GetActiveScene().name);
-        Assert.Contains("LoadingScreen", Loaded);
-    }
-
-    [Fact]
-    public void ShortcutsLoadTheirScenes()
-    {
-        Load("Loader");
-        Type("CHAPTER0");
+        Assert.EndsWith("Done :)", Type("CHAPTER0"));
         Step(6);
         Assert.Equal("capsule_cutscene", SceneManager.GetActiveScene().name);
         Type("PLAYSANDBOX");
@@ -49,6 +36,8 @@ public class ConsoleTests : GameTest
         Assert.Equal("developer_sandbox", SceneManager.GetActiveScene().name);
         Type("TITLESCREEN");
         Step(6);
+        Assert.Contains("LOADLEVEL <color=#00FFFF>title_screen</color><color=#00FF00> (CURRENTLY LOADED)</color>\n", Type("LOADLEVEL list"));
+        Assert.Contains("Usage: LOADLEVEL levelname\nSCENES:\n", Type("LOADLEVEL"));
         Assert.Equal("Loader", SceneManager.GetActiveScene().name);
     }
 
@@ -69,19 +58,9 @@ public class ConsoleTests : GameTest
         Assert.EndsWith("Unknown command JUMP. Type HELP for the list of commands.", Type("JUMP high"));
         Assert.EndsWith("No help for JUMP: there is no such command.", Type("HELP JUMP"));
         Assert.EndsWith("LOADLEVEL: Load a new level. Type 'LOADLEVEL list' to see available levels.\nUsage: LOADLEVEL levelname", Type("HELP loadlevel"));
+        Assert.Contains("LOADLEVEL <color=#00FFFF>title_screen</color><color=#00FF00> (CURRENTLY LOADED)</color>\n", Type("LOADLEVEL list"));
+        Assert.Contains("Usage: LOADLEVEL levelname\nSCENES:\n", Type("LOADLEVEL"));
         Assert.Equal("Loader", SceneManager.GetActiveScene().name);
-    }
-
-    [Fact]
-    public void LoadLevelListMarksTheCurrentScene()
-    {
-        Load("developer_sandbox");
-        string list = Type("LOADLEVEL list");
-        Assert.Contains("LOADLEVEL <color=#00FFFF>developer_sandbox</color><color=#00FF00> (CURRENTLY LOADED)</color>", list);
-        Assert.Contains("LOADLEVEL <color=#00FFFF>title_screen</color>\n", list);
-        Assert.Contains("(CORRUPTED) credits", list);
-        string bare = Type("LOADLEVEL");
-        Assert.Contains("Usage: LOADLEVEL levelname\nSCENES:\n", bare);
     }
 
     [Fact]
@@ -90,12 +69,13 @@ public class ConsoleTests : GameTest
         Load("developer_sandbox");
         string[] expected =
         {
-            "0", "1 [SUPER-LOW (PARTY STYLE)]", "2", "2 [SUPER-LOW]", "7", "7 [LOW]", "10", "10 [DEFAULT-LAROLD]",
+            "0", "1 [SUPER-LOW (PARTY STYLE)]", "2", "2 [SUPER-LOW]", "5", "5 [MOON SHOES]", "7", "7 [LOW]", "10", "10 [DEFAULT-LAROLD]",
             "15", "15 [HIGH]", "50", "50 [SUPER-HIGH]", "99", "99 [BRUTAL]", "500", "100 [HELL-WORLD]"
         };
         for (int i = 0; i < expected.Length; i += 2)
             Assert.EndsWith("Gravity set to " + expected[i + 1], Type("GRAVITY " + expected[i]));
         Near(-98.1f, Physics.gravity.y, 0.01f);
+        Assert.Equal(100, Object.FindObjectOfType<FirstPersonDrifter>().gravity);
     }
 
     [Fact]

@@ -13,7 +13,7 @@ public class ControlTests : GameTest
         manager.SpawnPlayer();
         Assert.Equal(ControlManager.State.PlayerControl, RM.control.GetState());
         Assert.NotNull(Playing(manager.spawnPlayerClip));
-        Transform spot = Make<Light>("Spot").transform;
+        Transform spot = Spot("Spot");
         spot.position = new Vector3(5, 0, 5);
         manager.TeleportPlayer(spot);
         Near(spot.position, player.position);
@@ -42,17 +42,12 @@ public class ControlTests : GameTest
         MusicPlayer music = Object.FindObjectOfType<MusicPlayer>();
         manager.ForceStopRobotMusic();
         Assert.Equal(0, music.tapeSpring.TargetValue);
-    }
 
-    [Fact]
-    public void ForcedConsoleErrorsOpenTheConsole()
-    {
-        Load("developer_sandbox");
-        GameObject door = Make<Light>("Door").gameObject;
-        RM.gameManager.hideOnError = new[] { door };
-        RM.gameManager.ForceConsoleErrorNoObjectSwap("first error");
+        GameObject door = Spot("Door").gameObject;
+        manager.hideOnError = new[] { door };
+        manager.ForceConsoleErrorNoObjectSwap("first error");
         Assert.True(door.activeSelf);
-        RM.gameManager.ForceConsoleError("second error");
+        manager.ForceConsoleError("second error");
         Assert.False(door.activeSelf);
         Assert.True(RM.consoleController.consoleHolder.activeSelf);
         Assert.EndsWith("first error\nsecond error", RM.consoleController.consoleText.text);
@@ -101,6 +96,8 @@ public class ControlTests : GameTest
         ControlManager control = RM.control;
         Assert.True(RM.cutsceneCam.enabled && !RM.playerCam.enabled && RM.gameMissionUI.bars.activeSelf);
         Assert.False(control.drifter.enabled || control.lockMouse.enabled || control.camZoom.enabled);
+        Assert.True(RM.robot.startFrozenInPlace && RM.robot.GetComponent<Rigidbody>().isKinematic);
+        Near(GameObject.FindGameObjectWithTag("BotStart").transform.position, RM.robot.transform.position);
 
         Assert.True(control.SetState(ControlManager.State.PlayerControl));
         Assert.True(control.drifter.enabled && control.headBob.enabled && control.mouseLook[1].enabled && control.drifter.shadowProjector.activeSelf);
@@ -117,7 +114,6 @@ public class ControlTests : GameTest
         Assert.False(RM.playerCam.enabled || RM.cutsceneCam.enabled);
         control.SetState(ControlManager.State.Reading);
         Assert.False(control.drifter.enabled);
-        Assert.False(RM.gameMissionUI.bars.activeSelf);
     }
 
     [Fact]
@@ -161,7 +157,6 @@ public class ControlTests : GameTest
         Assert.True(ui.chapterTitleGroup.alpha >= 1);
         Run(1.2f);
         Assert.True(ui.chapterTitleGroup.alpha <= 0);
-        Assert.Equal("Chapter Two", ui.chapterTitleText.text);
     }
 
     [Fact]

@@ -49,7 +49,6 @@ public abstract class GameTest : IDisposable
 
     protected static void Run(float seconds) { Engine.Run(seconds); }
 
-    /// <summary>Loads a scene as the game does and lets a level finish its start.</summary>
     protected static void Load(string scene)
     {
         SceneManager.LoadScene(scene);
@@ -63,6 +62,13 @@ public abstract class GameTest : IDisposable
         return g.AddComponent<T>();
     }
 
+    protected static Transform Spot(string name, float x = 0, float y = 0, float z = 0)
+    {
+        Transform t = new GameObject(name).transform;
+        t.position = new Vector3(x, y, z);
+        return t;
+    }
+
     protected static AudioClip Clip(string name = "clip", float seconds = 1f) { return Scenes.Clip(name, seconds); }
 
     protected static AudioSource Playing(AudioClip clip)
@@ -70,7 +76,6 @@ public abstract class GameTest : IDisposable
         return UnityEngine.Object.FindObjectsOfType<AudioSource>().FirstOrDefault(s => s.isPlaying && s.clip == clip);
     }
 
-    /// <summary>A flowchart block the props and triggers run by index.</summary>
     protected static Fungus.Block AddBlock(string name)
     {
         Fungus.Flowchart chart = UnityEngine.Object.FindObjectOfType<Fungus.Flowchart>() ?? Make<Fungus.Flowchart>("Flowchart");

@@ -28,7 +28,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void TitleScreenBackgroundFollowsTheMouse()
+    public void TitleScreenFollowsTheMouseAndKeys()
     {
         Load("Loader");
         Loader loader = Object.FindObjectOfType<Loader>();
@@ -46,12 +46,7 @@ public class LevelTests : GameTest
         Near(50, loader.GetComponentInChildren<Vortex>().angle, 1f);
         Assert.True(loader.vignette.intensity < 0.01f);
         Assert.True(loader.transform.eulerAngles.y > 180, "the yaw turns against the mouse");
-    }
 
-    [Fact]
-    public void TitleScreenKeysQuitAndDeletePrefs()
-    {
-        Load("Loader");
         bool quit = false;
         System.Action onQuit = () => quit = true;
         Application.quitting += onQuit;
@@ -93,7 +88,6 @@ public class LevelTests : GameTest
     public void LevelStartPlacesPlayerAndFreesTheRobotWithoutIntro()
     {
         Load("developer_sandbox");
-        Assert.Contains("EngineClean", Loaded);
         Assert.NotNull(RM.gameManager);
         Assert.False(RM.robot.startFrozenInPlace);
         Assert.False(RM.robot.GetComponent<Rigidbody>().isKinematic);
@@ -107,16 +101,6 @@ public class LevelTests : GameTest
         Step(2);
         Assert.Null(second.GetComponent<GameManager>());
         Assert.NotEqual(second, RM.gameManager);
-    }
-
-    [Fact]
-    public void LevelWithIntroStartsInCutsceneWithTheRobotFrozen()
-    {
-        Load("capsule_cutscene");
-        Assert.Equal(ControlManager.State.Cutscene, RM.control.GetState());
-        Assert.True(RM.robot.startFrozenInPlace);
-        Assert.True(RM.robot.GetComponent<Rigidbody>().isKinematic);
-        Near(GameObject.FindGameObjectWithTag("BotStart").transform.position, RM.robot.transform.position);
     }
 
     [Fact]

@@ -32,7 +32,11 @@ public class PropTests : GameTest
         Assert.False(body.isKinematic);
         Assert.Equal(1, actions);
         Assert.Equal(1, block.executionCount);
+        prop.thisIsATape = true;
         prop.OnPlayerDrop();
+        Assert.True(prop.GetThrown());
+        prop.SendMessage("OnCollisionStay", new Collision());
+        Assert.False(prop.GetThrown());
         prop.OnHitRobot();
         prop.OnPlayerDestroy();
         prop.OnPlayerSave();
@@ -45,10 +49,8 @@ public class PropTests : GameTest
     {
         Load("developer_sandbox");
         Block block = AddBlock("Drop");
-        GucciPhysicsObject never = Prop(1, 0);
-        never.OnPlayerDrop();
-        GucciPhysicsObject noBlock = Prop(-1);
-        noBlock.OnPlayerDrop();
+        Prop(1, 0).OnPlayerDrop();
+        Prop(-1).OnPlayerDrop();
         GucciPhysicsObject fixedProp = Prop(1);
         fixedProp.cannotBePickedUp = true;
         fixedProp.GetComponent<Rigidbody>().isKinematic = true;
@@ -66,40 +68,13 @@ public class PropTests : GameTest
     }
 
     [Fact]
-    public void DroppedTapeIsThrownUntilItTouchesSomething()
-    {
-        GucciPhysicsObject tape = Prop(-1);
-        tape.thisIsATape = true;
-        tape.OnPlayerDrop();
-        Assert.True(tape.GetThrown());
-        tape.SendMessage("OnCollisionStay", new Collision());
-        Assert.False(tape.GetThrown());
-    }
-
-    [Fact]
-    public void BlockTriggerRunsOnceForThePlayer()
-    {
-        Load("developer_sandbox");
-        Block block = AddBlock("Trigger");
-        BlockTrigger trigger = Make<BoxCollider>("Trigger").gameObject.AddComponent<BlockTrigger>();
-        trigger._onTriggerEnterBlockIndex = 1;
-        Assert.True(trigger.GetComponent<Collider>().isTrigger);
-        Collider player = GameObject.FindGameObjectWithTag("Player").GetComponent<Collider>();
-        trigger.SendMessage("OnTriggerEnter", Make<BoxCollider>("Crate"));
-        trigger.SendMessage("OnTriggerEnter", player);
-        trigger.SendMessage("OnTriggerEnter", player);
-        trigger.ForceConvo();
-        Step();
-        Assert.Equal(1, block.executionCount);
-    }
-
-    [Fact]
     public void BlockTriggerGuards()
     {
         Load("capsule_cutscene");
         Block block = AddBlock("Trigger");
         BlockTrigger trigger = Make<BoxCollider>("Trigger").gameObject.AddComponent<BlockTrigger>();
         trigger._onTriggerEnterBlockIndex = 1;
+        Assert.True(trigger.GetComponent<Collider>().isTrigger);
         Collider player = GameObject.FindGameObjectWithTag("Player").GetComponent<Collider>();
         trigger.SendMessage("OnTriggerEnter", player);
         trigger.playWhenRobotFrozen = true;
@@ -112,7 +87,10 @@ public class PropTests : GameTest
         Step();
         Assert.Equal(0, block.executionCount);
         trigger.canExecute = true;
+        trigger.SendMessage("OnTriggerEnter", Make<BoxCollider>("Crate"));
         trigger.SendMessage("OnTriggerEnter", player);
+        trigger.SendMessage("OnTriggerEnter", player);
+        trigger.ForceConvo();
         Step();
         Assert.Equal(1, block.executionCount);
     }

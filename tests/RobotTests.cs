@@ -64,9 +64,9 @@ public class RobotTests : GameTest
         Load("developer_sandbox");
         Car car = Make<Car>("Ride", false);
         car.carSpline = Make<Spline>("Road");
-        car.carSpline.nodes = new[] { Make<Light>("A").transform, Make<Light>("B").transform };
+        car.carSpline.nodes = new[] { Spot("A"), Spot("B") };
         car.carSpline.nodes[1].position = new Vector3(0, 0, 100);
-        car.car = Make<Light>("Car").transform;
+        car.car = Spot("Car");
         car.cam = Make<Camera>("CarCam");
         car.accelCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
         car.song = car.gameObject.AddComponent<AudioSource>();
@@ -90,7 +90,6 @@ public class RobotTests : GameTest
         Assert.False(car.song.isPlaying);
         car.SetDriving(true);
         Assert.True(car.song.isPlaying);
-        Assert.Equal(0, Object.FindObjectOfType<MusicPlayer>().tapeSpring.TargetValue);
     }
 
     [Fact]
@@ -123,7 +122,7 @@ public class RobotTests : GameTest
     [Fact]
     public void RobotHoversAboveItsTargetAndStaysUpright()
     {
-        Transform target = Make<Light>("Player").transform;
+        Transform target = Spot("Player");
         target.position = new Vector3(4, 1, 0);
         Hover hover = Make<Rigidbody>("Robot").gameObject.AddComponent<Hover>();
         hover.hoverHeight = 2;

@@ -15,7 +15,7 @@ public class TapeTests : GameTest
         converter.uiConvertButton = Make<Button>("Convert");
         converter.uiStatusText = Make<Text>("Status");
         converter.tapePrefab = Make<Tape>("Tape").gameObject;
-        converter.tapeSpawnPoint = Make<Light>("Spawn").transform;
+        converter.tapeSpawnPoint = Spot("Spawn");
         converter.tapeSpawnPoint.position = new Vector3(0, 2, 0);
         converter.tapeDoor = Make<BoxCollider>("Door").gameObject;
         converter.gameObject.SetActive(true);
@@ -44,9 +44,9 @@ public class TapeTests : GameTest
     {
         TapeWall wall = Make<TapeWall>("Wall");
         wall.minTapesForMeter = min;
-        wall.meter = Make<Light>("Meter").transform;
-        wall.exporterLock = Make<Light>("Lock").gameObject;
-        wall.exporterDoor = Make<Light>("ExportDoor").gameObject;
+        wall.meter = Spot("Meter");
+        wall.exporterLock = Spot("Lock").gameObject;
+        wall.exporterDoor = Spot("ExportDoor").gameObject;
         wall.doorShakeParticles = Make<ParticleSystem>("Dust");
         wall.textMeshCounter = Make<TextMesh>("Counter");
         wall.tapeWallConvos = Make<BlockTrigger>("Convos");

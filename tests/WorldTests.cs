@@ -10,8 +10,8 @@ public class WorldTests : GameTest
         DrumPadManager drums = Make<DrumPadManager>("Drums");
         drums.pads = Enumerable.Range(0, 5).Select(i => new DrumPad { clip = Clip("pad" + i), pitchRange = 0.2f }).ToArray();
         drums.padObjs = Enumerable.Range(0, 5).Select(i => Make<Light>("Pad" + i).gameObject).ToArray();
-        drums.secretMountain1 = Make<Light>("Mountain1").gameObject;
-        drums.secretMountain2 = Make<Light>("Mountain2").gameObject;
+        drums.secretMountain1 = Spot("Mountain1").gameObject;
+        drums.secretMountain2 = Spot("Mountain2").gameObject;
         Input.PressKey(KeyCode.S);
         Step();
         Assert.Null(Playing(drums.pads[0].clip));
@@ -32,58 +32,48 @@ public class WorldTests : GameTest
         Assert.NotNull(Playing(drums.pads[4].clip));
     }
 
-    [Fact]
-    public void IbeyBarksUntilShutdownOrCheese()
+    static Ibey MakeIbey(float shutdown)
     {
         Ibey ibey = Make<Ibey>("Ibey");
         ibey.timeBetweenBarks = new Vector2(1, 1);
         ibey.barkClip = Clip("bark", 0.2f);
-        ibey.ibeyBody = ibey.gameObject.AddComponent<Rigidbody>();
+        ibey.ibeyBody = Make<Rigidbody>("Body");
         ibey.ibeyBody.isKinematic = true;
-        ibey.rockForce = new Vector3(0, 2, 0);
-        ibey.speaker = Make<Light>("Speaker").transform;
+        ibey.rockForce = Vector3.up;
+        ibey.speaker = Spot("Speaker");
         ibey.speakerScale = 2;
-        ibey.timeBeforeAutoShutdown = 2.5f;
+        ibey.timeBeforeAutoShutdown = shutdown;
         ibey.cheese = Make<Rigidbody>("Cheese").transform;
-        ibey.cheeseLandingPosition = Make<Light>("Plate").transform;
-        ibey.cheeseLandingPosition.position = new Vector3(0, 1, 0);
-        Step();
-        ibey.OnEnterSight();
-        Assert.Equal(2, ibey.ibeyBody.velocity.y);
-        Assert.Equal(2, ibey.speaker.localScale.x);
-        Assert.NotNull(Playing(ibey.barkClip));
-        ibey.OnEnterSight();
-        Run(5);
-        Assert.Equal(3, Log.ToString().Split("Ibey Bark").Length - 1);
-        Near(Vector3.one, ibey.speaker.localScale);
-
-        ibey.OnCheeseTrigger();
-        Assert.True(ibey.cheese.GetComponent<Rigidbody>().isKinematic);
-        Assert.Same(ibey.cheeseLandingPosition, ibey.cheese.parent);
-        Near(new Vector3(0, 1, 0), ibey.cheese.position);
+        ibey.cheeseLandingPosition = Spot("Plate", 0, 1);
+        return ibey;
     }
 
     [Fact]
-    public void CheeseEndsTheBarking()
+    public void IbeyBarksUntilShutdownOrCheese()
     {
-        Ibey ibey = Make<Ibey>("Ibey");
-        ibey.timeBetweenBarks = new Vector2(1, 1);
-        ibey.ibeyBody = ibey.gameObject.AddComponent<Rigidbody>();
-        ibey.speaker = Make<Light>("Speaker").transform;
-        ibey.cheese = Make<Rigidbody>("Cheese").transform;
-        ibey.cheeseLandingPosition = Make<Light>("Plate").transform;
+        Ibey ibey = MakeIbey(2.5f), cheesed = MakeIbey(10);
         Step();
         ibey.OnEnterSight();
-        ibey.OnCheeseTrigger();
-        Run(3);
-        Assert.Equal(1, Log.ToString().Split("Ibey Bark").Length - 1);
+        ibey.OnEnterSight();
+        cheesed.OnEnterSight();
+        Assert.Equal(2, ibey.speaker.localScale.x);
+        Assert.NotNull(Playing(ibey.barkClip));
+        Run(1.5f);
+        cheesed.OnCheeseTrigger();
+        Run(4);
+        Assert.Equal(3, ibey.ibeyBody.velocity.y);
+        Assert.Equal(2, cheesed.ibeyBody.velocity.y);
+        Near(Vector3.one, ibey.speaker.localScale);
+        Assert.True(cheesed.cheese.GetComponent<Rigidbody>().isKinematic);
+        Assert.Same(cheesed.cheeseLandingPosition, cheesed.cheese.parent);
+        Near(new Vector3(0, 1, 0), cheesed.cheese.position);
     }
 
     [Fact]
     public void LightswitchAppliesItsStartAndToggles()
     {
         Lightswitch light = Make<Lightswitch>("Switch");
-        light.switchTrans = Make<Light>("Lever").transform;
+        light.switchTrans = Spot("Lever");
         light.rotationLimits = new Vector2(-30, 30);
         light.startOn = true;
         light.switchClip = Clip("click");
@@ -114,8 +104,8 @@ public class WorldTests : GameTest
     public void PartyStrobesFlashersAndGoesDarkAtTheEndOfEachCycle()
     {
         HardcorePartyManager party = Make<HardcorePartyManager>("Party");
-        party.partyDefaults = new[] { Make<Light>("Disco").gameObject };
-        party.flashers = new[] { Make<Light>("Flash1").gameObject, Make<Light>("Flash2").gameObject };
+        party.partyDefaults = new[] { Spot("Disco").gameObject };
+        party.flashers = new[] { Spot("Flash1").gameObject, Spot("Flash2").gameObject };
         party.strobeRarity = 1;
         party.partySpeed = 0.4f;
         Step();
