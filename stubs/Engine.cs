@@ -58,7 +58,6 @@ namespace UnityEngine
         public Transform transform { get; private set; }
         public GameObject gameObject { get { return this; } }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -172,11 +171,6 @@ namespace UnityEngine
             if (routine != null)
                 routine.done = true;
         }
-        public void StopAllCoroutines()
-        {
-            foreach (Coroutine co in Engine.coroutines.Where(c => c.owner == this))
-                co.done = true;
-        }
         public void Invoke(string methodName, float time)
         {
             Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Time.time + time });
@@ -225,7 +219,7 @@ namespace UnityEngine
         static Dictionary<(Type, string), MethodInfo[]> _methods = new Dictionary<(Type, string), MethodInfo[]>();
         internal static string activeScene = "";
 
-        public static int frameCount { get; private set; }
+        internal static int frameCount;
 
         /// <summary>Runs one frame of deltaTime unscaled seconds.</summary>
         public static void Step(float deltaTime = 1f / 60f)

@@ -53,7 +53,7 @@ namespace UnityEngine
             get { return _parent == null ? _localRotation : _parent.rotation * _localRotation; }
             set { _localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
         }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
         public Vector3 forward { get { return rotation * Vector3.forward; } }
 
@@ -78,8 +78,6 @@ namespace UnityEngine
         }
         public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) { Rotate(new Vector3(x, y, z), relativeTo); }
 
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
     }
 
@@ -89,7 +87,6 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1f;
-        public static int frameCount { get { return Engine.frameCount; } }
     }
 
     public enum KeyCode
@@ -171,7 +168,6 @@ namespace UnityEngine
     {
         static Dictionary<string, int> _ints = new Dictionary<string, int>();
         public static void SetInt(string key, int value) { _ints[key] = value; }
-        public static int GetInt(string key, int defaultValue = 0) { return _ints.TryGetValue(key, out int v) ? v : defaultValue; }
         public static bool HasKey(string key) { return _ints.ContainsKey(key); }
         public static void DeleteAll() { _ints.Clear(); }
     }
@@ -279,19 +275,16 @@ namespace UnityEngine
     {
         public Vector3 relativeVelocity;
         public ContactPoint[] contacts = new ContactPoint[0];
-        public Collider collider;
-        public GameObject gameObject { get { return collider ? collider.gameObject : null; } }
     }
 
     public struct JointSpring
     {
-        public float spring, damper, targetPosition;
+        public float targetPosition;
     }
     public class Joint : Component { }
     public class HingeJoint : Joint
     {
         public JointSpring spring;
-        public bool useSpring;
     }
     public class FixedJoint : Joint { }
 
@@ -299,12 +292,9 @@ namespace UnityEngine
     public class AudioClip : Object
     {
         public float length { get; private set; }
-        public int samples { get; private set; }
-        public int channels { get; private set; }
-        public int frequency { get; private set; }
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
-            return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency, length = (float)lengthSamples / frequency };
+            return new AudioClip { name = name, length = (float)lengthSamples / frequency };
         }
     }
 
@@ -505,7 +495,6 @@ namespace UnityEngine.Events
     {
         List<UnityAction> _listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { _listeners.Add(call); }
-        public void RemoveAllListeners() { _listeners.Clear(); }
         public void Invoke()
         {
             foreach (UnityAction call in _listeners.ToArray())
