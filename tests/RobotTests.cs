@@ -79,6 +79,8 @@ public class RobotTests : GameTest
         Run(2);
         Assert.InRange(car.car.position.z, 15, 25);
         Assert.True(car.car.forward.z > 0.99f);
+        Run(2.5f);
+        Assert.True(car.car.position.z > 50, "progress wraps back to the end");
         car.cutscene.Play();
         Input.ReleaseButton("Fire1");
         Step();
