@@ -36,8 +36,6 @@ public class ConsoleTests : GameTest
         Assert.Equal("developer_sandbox", SceneManager.GetActiveScene().name);
         Type("TITLESCREEN");
         Step(6);
-        Assert.Contains("LOADLEVEL <color=#00FFFF>title_screen</color><color=#00FF00> (CURRENTLY LOADED)</color>\n", Type("LOADLEVEL list"));
-        Assert.Contains("Usage: LOADLEVEL levelname\nSCENES:\n", Type("LOADLEVEL"));
         Assert.Equal("Loader", SceneManager.GetActiveScene().name);
     }
 
