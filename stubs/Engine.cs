@@ -30,7 +30,7 @@ namespace UnityEngine
         public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
         public override string ToString() { return name; }
 
-        public static void Destroy(Object obj, float t = 0) { Engine.Destroy(obj); }
+        public static void Destroy(Object obj) { Engine.Destroy(obj); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
@@ -514,7 +514,7 @@ namespace UnityEngine
 
         static bool Serialized(FieldInfo f)
         {
-            return !f.IsStatic && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
+            return !f.IsStatic && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && f.IsPublic;
         }
 
         static IEnumerable<FieldInfo> Fields(Type type)

@@ -1,5 +1,5 @@
-// Stand-in for Unity's modules: transforms, time, input, screen, application, physics with no
-// geometry, audio with no device, and rendering with nothing drawn. Members past Unity's own (the
+// Stand-in for Unity's modules: transforms, time, input, screen, application, physics with box
+// colliders only, audio with no device, and rendering with nothing drawn. Members past Unity's own (the
 // Press/Release input calls, Debug.drawnLineCount, Font.requestedCharacters) let the start and the
 // tests drive it; the README lists them.
 using System;
@@ -8,7 +8,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space { World, Self }
+    public enum Space { Self }
 
     public class Transform : Component, IEnumerable
     {
@@ -41,7 +41,7 @@ namespace UnityEngine
         public Vector3 localPosition { get { return _localPosition; } set { _localPosition = value; } }
         public Quaternion localRotation { get { return _localRotation; } set { _localRotation = value; } }
         public Vector3 localScale { get { return _localScale; } set { _localScale = value; } }
-        public Vector3 localEulerAngles { get { return _localRotation.eulerAngles; } set { _localRotation = Quaternion.Euler(value); } }
+        public Vector3 localEulerAngles { get { return _localRotation.eulerAngles; } }
 
         public Vector3 position
         {
@@ -69,14 +69,8 @@ namespace UnityEngine
             return new Vector3(v.x / _localScale.x, v.y / _localScale.y, v.z / _localScale.z);
         }
 
-        public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
-        {
-            if (relativeTo == Space.Self)
-                _localRotation = _localRotation * Quaternion.Euler(eulers);
-            else
-                rotation = Quaternion.Euler(eulers) * rotation;
-        }
-        public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) { Rotate(new Vector3(x, y, z), relativeTo); }
+        public void Rotate(Vector3 eulers) { _localRotation = _localRotation * Quaternion.Euler(eulers); }
+        public void Rotate(float x, float y, float z, Space relativeTo) { Rotate(new Vector3(x, y, z)); }
 
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
     }
@@ -91,9 +85,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, Backspace, Tab, Return, Escape, Space, BackQuote, LeftBracket, RightBracket, LeftShift, RightShift,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9
+        None, Escape, BackQuote, RightBracket, LeftShift, A, D, E, F, G, S, Z
     }
 
     /// <summary>Key and button state for one frame, set by the start or a test before Engine.Step.</summary>
@@ -147,12 +139,11 @@ namespace UnityEngine
         static Screen() { Reset(); }
     }
 
-    public enum CursorLockMode { None, Locked, Confined }
+    public enum CursorLockMode { None, Locked }
 
     public static class Cursor
     {
         public static CursorLockMode lockState { get; set; }
-        public static bool visible { get; set; } = true;
     }
 
     public static class Application
@@ -195,8 +186,8 @@ namespace UnityEngine
         public static Object Load(string path) { return null; }
     }
 
-    // Physics: bodies are integrated each frame; there is no geometry, so nothing is hit.
-    public enum ForceMode { Force, Impulse, VelocityChange, Acceleration }
+    // Physics: bodies are integrated each frame; a ray hits box colliders, as axis-aligned boxes.
+    public enum ForceMode { Force, Impulse }
 
     public struct RaycastHit
     {
@@ -206,38 +197,77 @@ namespace UnityEngine
     public static class Physics
     {
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+        /// <summary>Hits the nearest active, solid box the ray enters within maxDistance; a box it starts in is not hit.</summary>
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance)
         {
             hit = default(RaycastHit);
-            return false;
+            Vector3 d = direction.normalized;
+            float nearest = maxDistance;
+            bool found = false;
+            foreach (BoxCollider box in Engine.Live<BoxCollider>())
+            {
+                if (box.isTrigger)
+                    continue;
+                Vector3 scale = box.transform.localScale;
+                Vector3 o = origin - box.transform.position - Vector3.Scale(box.center, scale);
+                Vector3 h = Vector3.Scale(box.size, scale) * 0.5f;
+                float[] from = { o.x, o.y, o.z }, along = { d.x, d.y, d.z }, half = { Math.Abs(h.x), Math.Abs(h.y), Math.Abs(h.z) };
+                float enter = 0, exit = float.PositiveInfinity;
+                bool inside = true;
+                for (int axis = 0; axis < 3; axis++)
+                {
+                    inside &= Math.Abs(from[axis]) < half[axis];
+                    if (along[axis] == 0)
+                    {
+                        if (Math.Abs(from[axis]) > half[axis])
+                            exit = -1;
+                        continue;
+                    }
+                    float t1 = (-half[axis] - from[axis]) / along[axis], t2 = (half[axis] - from[axis]) / along[axis];
+                    enter = Math.Max(enter, Math.Min(t1, t2));
+                    exit = Math.Min(exit, Math.Max(t1, t2));
+                }
+                if (!inside && enter <= exit && enter <= nearest)
+                {
+                    nearest = enter;
+                    hit.point = origin + d * enter;
+                    found = true;
+                }
+            }
+            return found;
         }
     }
 
     public class Rigidbody : Component
     {
         public bool isKinematic;
-        public bool useGravity = true;
         public float mass = 1f;
         public Vector3 velocity;
         public Vector3 angularVelocity;
         Vector3 _force, _torque;
 
+        // As in the engine, forces and impulses do nothing to a kinematic body.
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
-            switch (mode)
-            {
-                case ForceMode.Force: _force += force; break;
-                case ForceMode.Acceleration: _force += force * mass; break;
-                case ForceMode.Impulse: velocity += force / mass; break;
-                case ForceMode.VelocityChange: velocity += force; break;
-            }
+            if (isKinematic)
+                return;
+            if (mode == ForceMode.Impulse)
+                velocity += force / mass;
+            else
+                _force += force;
         }
         public void AddForceAtPosition(Vector3 force, Vector3 position)
         {
+            if (isKinematic)
+                return;
             _force += force;
             _torque += Vector3.Cross(position - transform.position, force);
         }
-        public void AddTorque(Vector3 torque) { _torque += torque; }
+        public void AddTorque(Vector3 torque)
+        {
+            if (!isKinematic)
+                _torque += torque;
+        }
         public Vector3 GetPointVelocity(Vector3 worldPoint)
         {
             return velocity + Vector3.Cross(angularVelocity, worldPoint - transform.position);
@@ -247,7 +277,7 @@ namespace UnityEngine
         {
             if (!isKinematic)
             {
-                velocity += ((useGravity ? Physics.gravity : Vector3.zero) + _force / mass) * dt;
+                velocity += (Physics.gravity + _force / mass) * dt;
                 angularVelocity += _torque / mass * dt;
                 transform.position += velocity * dt;
                 float speed = angularVelocity.magnitude;
@@ -263,7 +293,11 @@ namespace UnityEngine
     {
         public bool isTrigger;
     }
-    public class BoxCollider : Collider { }
+    public class BoxCollider : Collider
+    {
+        public Vector3 center;
+        public Vector3 size = Vector3.one;
+    }
     public class CharacterController : Collider { }
 
     public struct ContactPoint
@@ -307,14 +341,22 @@ namespace UnityEngine
         public float minDistance = 1f;
         public float maxDistance = 500f;
         public float time;
-        bool _playing;
+        bool _playing, _paused;
         float _delay;
 
         public bool isPlaying { get { return _playing && clip != null; } }
-        public void Play() { _playing = true; _delay = 0; time = 0; }
+        /// <summary>Starts the clip from its beginning, or resumes it where Pause left it.</summary>
+        public void Play()
+        {
+            if (!_paused)
+                time = 0;
+            _playing = true;
+            _paused = false;
+            _delay = 0;
+        }
         public void PlayDelayed(float delay) { Play(); _delay = delay; }
-        public void Stop() { _playing = false; time = 0; }
-        public void Pause() { _playing = false; }
+        public void Stop() { _playing = false; _paused = false; time = 0; }
+        public void Pause() { _paused = _playing; _playing = false; }
 
         internal void Advance(float dt)
         {
@@ -350,7 +392,7 @@ namespace UnityEngine
         public float orthographicSize = 5f;
     }
 
-    public enum LightShadows { None, Hard, Soft }
+    public enum LightShadows { None, Soft }
     public class Light : Behaviour
     {
         public LightShadows shadows = LightShadows.Soft;
@@ -370,23 +412,19 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         float _lookWeight;
-        Vector3 _lookPosition;
         Dictionary<AvatarIKGoal, float> _positionWeights = new Dictionary<AvatarIKGoal, float>(), _rotationWeights = new Dictionary<AvatarIKGoal, float>();
         Dictionary<AvatarIKGoal, Vector3> _positions = new Dictionary<AvatarIKGoal, Vector3>();
-        Dictionary<AvatarIKGoal, Quaternion> _rotations = new Dictionary<AvatarIKGoal, Quaternion>();
 
         public void SetLookAtWeight(float weight) { _lookWeight = weight; }
-        public void SetLookAtPosition(Vector3 position) { _lookPosition = position; }
+        public void SetLookAtPosition(Vector3 position) { }
         public void SetIKPositionWeight(AvatarIKGoal goal, float value) { _positionWeights[goal] = value; }
         public void SetIKRotationWeight(AvatarIKGoal goal, float value) { _rotationWeights[goal] = value; }
         public void SetIKPosition(AvatarIKGoal goal, Vector3 position) { _positions[goal] = position; }
-        public void SetIKRotation(AvatarIKGoal goal, Quaternion rotation) { _rotations[goal] = rotation; }
+        public void SetIKRotation(AvatarIKGoal goal, Quaternion rotation) { }
         public float GetIKPositionWeight(AvatarIKGoal goal) { return _positionWeights.TryGetValue(goal, out float w) ? w : 0; }
         public float GetIKRotationWeight(AvatarIKGoal goal) { return _rotationWeights.TryGetValue(goal, out float w) ? w : 0; }
         public Vector3 GetIKPosition(AvatarIKGoal goal) { return _positions.TryGetValue(goal, out Vector3 p) ? p : Vector3.zero; }
-        public Quaternion GetIKRotation(AvatarIKGoal goal) { return _rotations.TryGetValue(goal, out Quaternion q) ? q : Quaternion.identity; }
         public float lookAtWeight { get { return _lookWeight; } }
-        public Vector3 lookAtPosition { get { return _lookPosition; } }
     }
 
     public class Material : Object { }
@@ -394,7 +432,7 @@ namespace UnityEngine
     public class Texture2D : Texture { }
     public class Sprite : Object { }
 
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+    public enum FontStyle { Normal }
     public class Font : Object
     {
         public string requestedCharacters = "";
@@ -430,7 +468,6 @@ namespace UnityEngine
     // Inspector attributes: markers only.
     public class PropertyAttribute : Attribute { }
     public sealed class HideInInspector : Attribute { }
-    public sealed class SerializeField : Attribute { }
     public sealed class RangeAttribute : PropertyAttribute
     {
         public RangeAttribute(float min, float max) { }
@@ -577,8 +614,5 @@ namespace UnityEngine.UI
         public float value { get { return _value; } set { _value = Mathf.Clamp(value, minValue, maxValue); } }
     }
 
-    public class Toggle : Selectable
-    {
-        public bool isOn = true;
-    }
+    public class Toggle : Selectable { }
 }

@@ -13,11 +13,9 @@ namespace SuperSplines
 
         public Vector3 GetPositionOnSpline(float t)
         {
-            if (nodes.Length == 0)
-                return transform.position;
             float f = Mathf.Clamp01(t) * (nodes.Length - 1);
-            int i = Math.Min((int)f, Math.Max(nodes.Length - 2, 0));
-            return nodes.Length == 1 ? nodes[0].position : Vector3.Lerp(nodes[i].position, nodes[i + 1].position, f - i);
+            int i = Math.Min((int)f, nodes.Length - 2);
+            return Vector3.Lerp(nodes[i].position, nodes[i + 1].position, f - i);
         }
 
         public Quaternion GetOrientationOnSpline(float t)
@@ -52,7 +50,7 @@ public class CameraFade : MonoBehaviour
     static CameraFade _instance;
     public Color fadeColor;
     public float alpha;
-    float _from, _to, _duration, _delay, _elapsed;
+    float _from, _to, _duration, _elapsed;
     bool _fading;
     Action _onFinish;
 
@@ -74,7 +72,6 @@ public class CameraFade : MonoBehaviour
         fade._to = isFadeIn ? 0 : newScreenOverlayColor.a;
         fade.alpha = fade._from;
         fade._duration = fadeDuration;
-        fade._delay = fadeDelay;
         fade._elapsed = 0;
         fade._onFinish = OnFadeFinish;
         fade._fading = true;
@@ -84,11 +81,6 @@ public class CameraFade : MonoBehaviour
     {
         if (!_fading)
             return;
-        if (_delay > 0)
-        {
-            _delay -= Time.deltaTime;
-            return;
-        }
         _elapsed += Time.deltaTime;
         alpha = Mathf.Lerp(_from, _to, _elapsed / Mathf.Max(_duration, 1e-4f));
         if (_elapsed >= _duration)
@@ -115,7 +107,6 @@ public class LockMouse : MonoBehaviour
     public void LockCursor(bool lockCursor)
     {
         Cursor.lockState = lockCursor ? CursorLockMode.Locked : CursorLockMode.None;
-        Cursor.visible = !lockCursor;
     }
 }
 
