@@ -39,7 +39,7 @@ public static class Program
             ShowConsole();
             Run(3f);
         }
-        Debug.Log("Stopped in scene " + SceneManager.GetActiveScene().name);
+        Debug.Log("Stopped in scene " + SceneManager.GetActiveScene().name + (RM.control != null ? ", state " + RM.control.GetState() : ""));
     }
 
     static void Run(float seconds)

@@ -53,9 +53,14 @@ public static class Scenes
         loader.vignette = cam.AddComponent<VignetteAndChromaticAberration>();
         loader.resoHolder = Make("VideoSettings", root.transform);
         loader.resolutionPanel = Make("ResolutionPanel", root.transform).transform;
-        loader.resolutionButtonTemplate = Add<Button>("ResolutionButton", root.transform);
+        // The button template is held as a prefab is: under an inactive holder, outside the shown scene.
+        GameObject prefabs = Make("Prefabs");
+        prefabs.SetActive(false);
+        loader.resolutionButtonTemplate = Add<Button>("ResolutionButton", prefabs.transform);
         Add<Text>("Label", loader.resolutionButtonTemplate.transform);
         loader.fullscreenToggle = Add<Toggle>("Fullscreen", loader.resoHolder.transform);
+        loader.resWidth = Screen.width;
+        loader.resHeight = Screen.height;
         loader.menuMusic = Add<AudioSource>("MenuMusic", root.transform);
         loader.menuMusic.clip = Clip("menu_music", 60f);
         loader.menuMusic.loop = true;
@@ -114,7 +119,9 @@ public static class Scenes
         ui.chapterTitleText = ui.chapterTitleGroup.gameObject.AddComponent<Text>();
         ui.chapterTitleCueClip = Clip("chapter_cue");
         ui.tutorial = Add<CanvasGroup>("Tutorial", ui.transform);
+        ui.tutorial.gameObject.SetActive(false);
         ui.bars = Make("Bars", ui.transform);
+        ui.bars.SetActive(false);
 
         ReadingUIManager reading = Add<ReadingUIManager>("ReadingUI");
         reading.readingHolder = Make("ReadingPanel", reading.transform);
@@ -125,15 +132,26 @@ public static class Scenes
         WeaponManager weapon = Add<WeaponManager>("WeaponManager", playerCam.transform);
         weapon.currentWeapon = Make("Pistol", weapon.transform).transform;
         weapon.equippedTransform = Make("Equipped", weapon.transform).transform;
+        weapon.equippedTransform.localPosition = new Vector3(0.3f, -0.2f, 0.5f);
         weapon.holsterTransform = Make("Holster", weapon.transform).transform;
+        weapon.holsterTransform.localPosition = new Vector3(0.3f, -1f, 0.3f);
         weapon.fireTransform = Make("Fire", weapon.transform).transform;
+        weapon.fireTransform.localPosition = new Vector3(0.3f, -0.1f, 0.3f);
         weapon.equipClip = Clip("equip");
         weapon.shootClip = Clip("shoot");
 
         Add<ParticleSystem>("ImpactParticles").gameObject.AddComponent<ImpactParticles>();
         Add<TapeRack>("Rack");
         GameObject robot = Make("Robot", null, "Robot");
+        robot.layer = LayerMask.NameToLayer("Draggable");
         robot.AddComponent<Rigidbody>().isKinematic = true;
+        robot.AddComponent<BoxCollider>();
+        Hover hover = robot.AddComponent<Hover>();
+        hover.hoverHeight = 1.5f;
+        hover.followForce = 2;
+        hover.heightWobble = 0.2f;
+        hover.followObject = player.transform;
+        robot.AddComponent<HoverStabilizer>();
         robot.AddComponent<Robot>().buttonPressClip = Clip("button");
         MusicPlayer music = robot.AddComponent<MusicPlayer>();
         music.source = robot.AddComponent<AudioSource>();
@@ -159,6 +177,30 @@ public static class Scenes
         Make("PlayerStart", null, "PlayerStart").transform.position = new Vector3(0, 1, -4);
         Make("BotStart", null, "BotStart").transform.position = new Vector3(1, 1.5f, -3);
         Make("Template", null, "Template");
+        Transform floor = Add<BoxCollider>("Floor").transform;
+        floor.position = new Vector3(0, -0.5f, 0);
+        floor.localScale = new Vector3(50, 1, 50);
+        if (intro)
+        {
+            // The intro: a shot between two placeholder cameras once the engine scene is in, then
+            // the player spawns and the robot is pulled out, freed as the level without it does.
+            CutsceneShot shot = Add<CutsceneShot>("IntroShot");
+            shot.gameObject.SetActive(false);
+            shot.startCam = Add<Camera>("IntroStartCam", shot.transform);
+            shot.startCam.transform.position = new Vector3(0, 3, -10);
+            shot.endCam = Add<Camera>("IntroEndCam", shot.transform);
+            shot.endCam.transform.position = new Vector3(0, 2, -6);
+            shot.shotTime = 2;
+            shot.startOnSceneStart = true;
+            manager.onSceneStart.AddListener(() => shot.gameObject.SetActive(true));
+            shot.onComplete.AddListener(manager.SpawnPlayer);
+            shot.onComplete.AddListener(manager.OnPullOutRobot);
+            manager.onPullOutRobot.AddListener(() =>
+            {
+                RM.robot.startFrozenInPlace = false;
+                RM.robot.GetComponent<Rigidbody>().isKinematic = false;
+            });
+        }
         Light sun = Add<Light>("Directional Light");
         sun.transform.rotation = Quaternion.Euler(50, -30, 0);
     }
