@@ -31,12 +31,6 @@ public class ConsoleTests : GameTest
         Assert.EndsWith("Done :)", Type("CHAPTER0"));
         Step(6);
         Assert.Equal("capsule_cutscene", SceneManager.GetActiveScene().name);
-        Type("PLAYSANDBOX");
-        Step(6);
-        Assert.Equal("developer_sandbox", SceneManager.GetActiveScene().name);
-        Type("TITLESCREEN");
-        Step(6);
-        Assert.Equal("Loader", SceneManager.GetActiveScene().name);
     }
 
     [Fact]

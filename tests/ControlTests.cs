@@ -24,9 +24,13 @@ public class ControlTests : GameTest
         manager.OnPullOutRobot();
         Assert.Equal(1, pulled);
 
+        GameObject tutorial = RM.gameMissionUI.tutorial.gameObject;
+        Assert.False(tutorial.activeSelf || RM.gameMissionUI.bars.activeSelf);
         manager.ShowTutorial(true);
         manager.ShowBars(true);
-        Assert.True(RM.gameMissionUI.tutorial.gameObject.activeSelf && RM.gameMissionUI.bars.activeSelf);
+        Assert.True(tutorial.activeSelf && RM.gameMissionUI.bars.activeSelf);
+        manager.ShowTutorial(false);
+        Assert.False(tutorial.activeSelf);
         manager.PlayChapterTitle("Chapter One");
         Assert.Equal("Chapter One", RM.gameMissionUI.chapterTitleText.text);
         manager.ForceEquipWeapon();

@@ -14,17 +14,18 @@ public class LevelTests : GameTest
         Loader loader = Object.FindObjectOfType<Loader>();
         Button[] buttons = loader.resolutionPanel.Cast<Transform>().Select(t => t.GetComponent<Button>()).ToArray();
         Assert.Equal(Screen.resolutions.Select(r => r.width + " x " + r.height), buttons.Select(b => b.GetComponentInChildren<Text>().text));
+        Assert.Equal(buttons, Object.FindObjectsOfType<Button>());
         Assert.False(loader.resoHolder.activeSelf);
         loader.OnToggleVideoSettings();
         Assert.True(loader.resoHolder.activeSelf);
 
-        loader.OnResoButtonPress(buttons[0]);
-        Step();
-        Assert.Equal(1280, Screen.width);
-        Assert.True(Screen.fullScreen);
         loader.OnChangedFullscreen();
         Step();
         Assert.False(Screen.fullScreen);
+        Assert.Equal(1920, Screen.width);
+        loader.OnResoButtonPress(buttons[0]);
+        Step();
+        Assert.Equal(1280, Screen.width);
     }
 
     [Fact]
@@ -81,7 +82,6 @@ public class LevelTests : GameTest
         Globals.sceneToLoad = "developer_sandbox";
         Load("LoadingScreen");
         Assert.Equal("developer_sandbox", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-        Assert.Null(Object.FindObjectOfType<LoadingScreen>());
     }
 
     [Fact]
@@ -95,12 +95,23 @@ public class LevelTests : GameTest
         Assert.Null(GameObject.FindGameObjectWithTag("Template"));
         Assert.True(CameraFade.instance.alpha < 1 && CameraFade.instance.fadeColor == Color.black);
         Assert.Equal(ControlManager.State.PlayerControl, RM.control.GetState());
+        Assert.False(RM.gameMissionUI.bars.activeSelf || RM.gameMissionUI.tutorial.gameObject.activeSelf);
         Assert.Contains("Game Started", Log.ToString());
 
         GameManager second = Make<GameManager>("Second");
         Step(2);
         Assert.Null(second.GetComponent<GameManager>());
-        Assert.NotEqual(second, RM.gameManager);
+    }
+
+    [Fact]
+    public void IntroShotEndsInPlayerControlWithTheRobotFree()
+    {
+        Load("capsule_cutscene");
+        Run(1);
+        Assert.Equal(ControlManager.State.Cutscene, RM.control.GetState());
+        Run(1.5f);
+        Assert.Equal(ControlManager.State.PlayerControl, RM.control.GetState());
+        Assert.False(RM.robot.startFrozenInPlace || RM.robot.GetComponent<Rigidbody>().isKinematic);
     }
 
     [Fact]

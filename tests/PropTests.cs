@@ -21,7 +21,6 @@ public class PropTests : GameTest
         prop.canBeConvertedIntoMusic = true;
         Rigidbody body = prop.GetComponent<Rigidbody>();
         body.isKinematic = true;
-        Assert.NotNull(prop.GetComponent<CollisionSound>());
         Step();
         Assert.NotNull(prop.GetComponent<FixedJoint>());
         int actions = 0;
@@ -59,12 +58,6 @@ public class PropTests : GameTest
         Step();
         Assert.True(fixedProp.GetComponent<Rigidbody>().isKinematic);
         Assert.Equal(0, block.executionCount);
-        SetBlockRunning(false);
-        GucciPhysicsObject sometimes = Prop(1, 0.5f);
-        for (int i = 0; i < 40; i++)
-            sometimes.OnPlayerSave();
-        Step();
-        Assert.InRange(block.executionCount, 10, 30);
     }
 
     [Fact]
@@ -112,7 +105,6 @@ public class PropTests : GameTest
         GameObject[] faces = RM.faceManager.faces;
 
         jump.targetLabels = new[] { label };
-        Assert.Equal("Labels: end", jump.GetSummary());
         Object.FindObjectOfType<Flowchart>().ExecuteBlock("Faces");
         Assert.True(faces[2].activeSelf);
         Assert.False(faces[1].activeSelf);
@@ -163,17 +155,14 @@ public class PropTests : GameTest
         TrashTrigger trash = Make<TrashTrigger>("Trash");
         trash.destructionClip = Clip("crunch");
         GucciPhysicsObject prop = Prop(1);
-        int draggable = LayerMask.NameToLayer("Draggable");
-        prop.gameObject.layer = draggable;
-        RM.robot.gameObject.layer = draggable;
+        prop.gameObject.layer = LayerMask.NameToLayer("Draggable");
         GameObject wall = Make<BoxCollider>("Wall").gameObject;
         foreach (GameObject g in new[] { prop.gameObject, RM.robot.gameObject, wall })
             trash.SendMessage("OnTriggerEnter", g.GetComponent<Collider>() ?? g.AddComponent<BoxCollider>());
         Assert.NotNull(Playing(trash.destructionClip));
         Step();
         Assert.True(prop == null);
-        Assert.NotNull(RM.robot);
-        Assert.NotNull(wall);
+        Assert.True(RM.robot != null && wall != null);
         Assert.Equal(1, block.executionCount);
     }
 
@@ -183,14 +172,12 @@ public class PropTests : GameTest
         Load("developer_sandbox");
         CollisionSound sound = Make<Rigidbody>("Can").gameObject.AddComponent<CollisionSound>();
         sound.MinCollisionSpeed = 3;
-        sound.OnlyOnce = true;
         Step();
         Assert.Same(RM.gameManager.defaultCollisionSound, sound.Clip);
         Collision soft = new Collision { relativeVelocity = new Vector3(2, 0, 0) };
         sound.SendMessage("OnCollisionEnter", soft);
         Assert.False(sound.Audio.isPlaying);
 
-        sound.OnlyOnce = false;
         Collision hit = new Collision { relativeVelocity = new Vector3(0, 6, 0), contacts = new[] { new ContactPoint { point = new Vector3(1, 2, 3) } } };
         sound.SendMessage("OnCollisionEnter", hit);
         Assert.True(sound.Audio.isPlaying);

@@ -31,9 +31,8 @@ public class RobotTests : GameTest
     public void WeaponEquipsAndShootsInPlayerControl()
     {
         Load("developer_sandbox");
+        RM.robot.gameObject.SetActive(false);
         WeaponManager weapon = RM.weaponManager;
-        weapon.equippedTransform.localPosition = new Vector3(0.3f, -0.2f, 0.5f);
-        weapon.fireTransform.localPosition = new Vector3(0.3f, -0.1f, 0.3f);
         weapon.SetEquip(true);
         Assert.NotNull(Playing(weapon.equipClip));
         Run(2);
@@ -89,9 +88,12 @@ public class RobotTests : GameTest
         Step();
         Assert.Equal(1, skipped);
         car.SetDriving(false);
+        car.SetDriving(true);
+        Run(1);
+        car.SetDriving(false);
         Assert.False(car.song.isPlaying);
         car.SetDriving(true);
-        Assert.True(car.song.isPlaying);
+        Assert.True(car.song.isPlaying && car.song.time > 0.9f);
     }
 
     [Fact]
@@ -122,21 +124,34 @@ public class RobotTests : GameTest
     }
 
     [Fact]
-    public void RobotHoversAboveItsTargetAndStaysUpright()
+    public void RobotHoversOverTheFloorFollowsThePlayerAndStaysUpright()
     {
-        Transform target = Spot("Player");
-        target.position = new Vector3(4, 1, 0);
-        Hover hover = Make<Rigidbody>("Robot").gameObject.AddComponent<Hover>();
-        hover.hoverHeight = 2;
-        hover.followForce = 5;
-        hover.heightWobble = 0;
-        hover.followObject = target;
-        HoverStabilizer stabilizer = hover.gameObject.AddComponent<HoverStabilizer>();
-        hover.transform.rotation = Quaternion.Euler(40, 0, 0);
+        Load("developer_sandbox");
+        Transform robot = RM.robot.transform, player = GameObject.FindGameObjectWithTag("Player").transform;
+        robot.rotation = Quaternion.Euler(40, 0, 0);
         Run(1);
-        Assert.True(Vector3.Dot(hover.transform.up, Vector3.up) > Mathf.Cos(20 * Mathf.Deg2Rad));
-        Run(4);
-        Near(3, hover.transform.position.y, 0.3f);
-        Assert.True(hover.transform.position.x > 1);
+        Assert.True(Vector3.Dot(robot.up, Vector3.up) > Mathf.Cos(20 * Mathf.Deg2Rad));
+        float low = 9, high = 0, closest = 9;
+        for (int i = 0; i < 240; i++)
+        {
+            Step();
+            low = System.Math.Min(low, robot.position.y);
+            high = System.Math.Max(high, robot.position.y);
+            closest = System.Math.Min(closest, Vector3.Scale(robot.position - player.position, new Vector3(1, 0, 1)).magnitude);
+        }
+        Assert.InRange(low, 2.1f, 2.25f);
+        Assert.InRange(high, 2.5f, 2.65f);
+        Assert.True(closest < 0.2f, "pulled across to the player");
+
+        Globals.debugMode = true;
+        player.position = new Vector3(0, -5, 0);
+        int lines = Debug.drawnLineCount;
+        Run(3);
+        Assert.True(Debug.drawnLineCount > lines, "the ground line is drawn");
+        Near(1.4f, robot.position.y, 0.3f);
+        robot.position = Vector3.up * 150;
+        lines = Debug.drawnLineCount;
+        Step();
+        Assert.Equal(lines, Debug.drawnLineCount);
     }
 }

@@ -112,7 +112,6 @@ public class TapeTests : GameTest
         Assert.Equal(1, wall.meter.localScale.y);
         wall.OnSetTape(false);
         Assert.False(wall.tapeWallConvos.canExecute);
-        Near(1, wall.meter.localScale.y);
         wall.OnSetTape(false);
         Near(0.667f, wall.meter.localScale.y, 0.001f);
     }

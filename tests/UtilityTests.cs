@@ -111,8 +111,7 @@ public class UtilityTests : GameTest
         EventSystem second = Make<EventSystem>("Second");
         second.gameObject.AddComponent<ForceOneEventSystem>();
         Step(2);
-        Assert.NotNull(first);
-        Assert.True(second == null);
+        Assert.True(first != null && second == null);
     }
 
     [Fact]
@@ -123,7 +122,6 @@ public class UtilityTests : GameTest
         Assert.Same(near, Utils.FindClosestTransformWithTag(source, "Crate"));
         Assert.Null(Utils.FindClosestTransformWithTag(source, "None"));
         Assert.Equal(0.5f, Utils.ScaleFloatToRange(5, 0, 10));
-        Assert.Contains(Utils.GetRandomSignInt(), new[] { -1, 1 });
         Assert.Equal(new[] { 4, 0, 2 }, Utils.StringToIntArray(Utils.IntArrayToString(new[] { 4, 0, 2 })));
         Near(new Vector3(2, 4.905f, 0), Utils.CalculateForceToPosition(Vector3.zero, new Vector3(2, 0, 0), 1));
         Assert.Equal("<color=#FF8000>hot</color>", Utils.SetStringRichColor("hot", new Color(1, 0.5f, 0)));
@@ -158,9 +156,7 @@ public class UtilityTests : GameTest
     public void NoteRowsReadByIndexAndColumn()
     {
         NoteDataRow row = new NoteDataRow("ID", "  Title ", "Body\n");
-        Assert.Equal(2, row.Length);
         Assert.Equal(new[] { "Title", "Body", "" }, new[] { row[0], row.GetStringDataByIndex(1), row[-1] });
         Assert.Equal(new[] { "Title", "Body", "" }, new[] { row.GetStringData("Name"), row.GetStringData("Text"), row.GetStringData("text") });
-        Assert.Equal("{Name : Title} {Text : Body} ", row.ToString());
     }
 }

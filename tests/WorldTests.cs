@@ -20,6 +20,7 @@ public class WorldTests : GameTest
         Step();
         Assert.InRange(Playing(drums.pads[0].clip).pitch, 0.8f, 1.2f);
         Assert.True(drums.padObjs[0].transform.localScale.x < 1);
+        Run(0.2f);
         Input.PressKey(KeyCode.S);
         Step();
         Input.PressKey(KeyCode.G);
@@ -38,7 +39,6 @@ public class WorldTests : GameTest
         ibey.timeBetweenBarks = new Vector2(1, 1);
         ibey.barkClip = Clip("bark", 0.2f);
         ibey.ibeyBody = Make<Rigidbody>("Body");
-        ibey.ibeyBody.isKinematic = true;
         ibey.rockForce = Vector3.up;
         ibey.speaker = Spot("Speaker");
         ibey.speakerScale = 2;
@@ -51,6 +51,7 @@ public class WorldTests : GameTest
     [Fact]
     public void IbeyBarksUntilShutdownOrCheese()
     {
+        Physics.gravity = Vector3.zero;
         Ibey ibey = MakeIbey(2.5f), cheesed = MakeIbey(10);
         Step();
         ibey.OnEnterSight();
