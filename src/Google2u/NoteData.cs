@@ -14,20 +14,27 @@ namespace Google2u
             NOTE_03
         }
 
-        public List<NoteDataRow> Rows = new List<NoteDataRow>();
-
-        public static NoteData Instance { get; } = new NoteData();
+        private static NoteData instance = new NoteData();
+        private List<NoteDataRow> rows = new List<NoteDataRow>();
 
         NoteData()
         {
-            Rows.Add(new NoteDataRow("NOTE_01", "Note 01", "Text of note 01."));
-            Rows.Add(new NoteDataRow("NOTE_02", "Note 02", "Text of note 02."));
-            Rows.Add(new NoteDataRow("NOTE_03", "Note 03", "Text of note 03."));
+            this.rows.Add(new NoteDataRow("NOTE_01", "Note 01", "Text of note 01."));
+            this.rows.Add(new NoteDataRow("NOTE_02", "Note 02", "Text of note 02."));
+            this.rows.Add(new NoteDataRow("NOTE_03", "Note 03", "Text of note 03."));
+        }
+
+        public static NoteData Instance
+        {
+            get
+            {
+                return instance;
+            }
         }
 
         public NoteDataRow GetRow(rowIds rowID)
         {
-            return Rows[(int)rowID];
+            return this.rows[(int)rowID];
         }
     }
 }
