@@ -53,7 +53,8 @@ public static class Scenes
         loader.vignette = cam.AddComponent<VignetteAndChromaticAberration>();
         loader.resoHolder = Make("VideoSettings", root.transform);
         loader.resolutionPanel = Make("ResolutionPanel", root.transform).transform;
-        // The button template is held as a prefab is: under an inactive holder, outside the shown scene.
+        // The button template is held as a prefab is: under an inactive holder, outside the shown
+        // scene.
         GameObject prefabs = Make("Prefabs");
         prefabs.SetActive(false);
         loader.resolutionButtonTemplate = Add<Button>("ResolutionButton", prefabs.transform);

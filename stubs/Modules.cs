@@ -1,7 +1,7 @@
 // Stand-in for Unity's modules: transforms, time, input, screen, application, physics with box
-// colliders only, audio with no device, and rendering with nothing drawn. Members past Unity's own (the
-// Press/Release input calls, Debug.drawnLineCount, Font.requestedCharacters) let the start and the
-// tests drive it; the README lists them.
+// colliders only, audio with no device, and rendering with nothing drawn. Members past Unity's own
+// (the Press/Release input calls, Debug.drawnLineCount, Font.requestedCharacters) let the start and
+// the tests drive it; the README lists them.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -246,28 +246,21 @@ namespace UnityEngine
         public Vector3 angularVelocity;
         Vector3 _force, _torque;
 
-        // As in the engine, forces and impulses do nothing to a kinematic body.
+        // As in the engine, nothing moves a kinematic body: Integrate drops its forces, and an
+        // impulse leaves its velocity alone.
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
-            if (isKinematic)
-                return;
-            if (mode == ForceMode.Impulse)
-                velocity += force / mass;
-            else
+            if (mode == ForceMode.Force)
                 _force += force;
+            else if (!isKinematic)
+                velocity += force / mass;
         }
         public void AddForceAtPosition(Vector3 force, Vector3 position)
         {
-            if (isKinematic)
-                return;
             _force += force;
             _torque += Vector3.Cross(position - transform.position, force);
         }
-        public void AddTorque(Vector3 torque)
-        {
-            if (!isKinematic)
-                _torque += torque;
-        }
+        public void AddTorque(Vector3 torque) { _torque += torque; }
         public Vector3 GetPointVelocity(Vector3 worldPoint)
         {
             return velocity + Vector3.Cross(angularVelocity, worldPoint - transform.position);
