@@ -76,7 +76,7 @@ public class Car : MonoBehaviour
         // Moves the car only part of the way toward the spline point each frame, which smooths the
         // jump when progress wraps.
         car.position = Vector3.Lerp(car.position, carSpline.GetPositionOnSpline(pathProgress), 10 * Time.deltaTime);
-        car.rotation = carSpline.GetOrientationOnSpline(pathProgress + rotPrediction);
+        car.rotation = carSpline.GetOrientationOnSpline(Mathf.Repeat(pathProgress - rotPrediction, 1));
     }
 
     public void SetDriving(bool driving)

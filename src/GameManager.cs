@@ -168,7 +168,7 @@ public class GameManager : MonoBehaviour {
         GameObject bot = GameObject.Find("Robot");
 
         // bot is null if no object is named Robot.
-        if (dontSpawnBot)
+        if (dontSpawnBot && bot != null)
             bot.SetActive(false);
 
         // A disabled bot also skips placement, which logs the missing-start warning.

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using Fungus;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -76,15 +77,15 @@ public abstract class GameTest : IDisposable
         return UnityEngine.Object.FindObjectsOfType<AudioSource>().FirstOrDefault(s => s.isPlaying && s.clip == clip);
     }
 
-    protected static Fungus.Block AddBlock(string name)
+    protected static Block AddBlock(string name)
     {
-        Fungus.Flowchart chart = UnityEngine.Object.FindObjectOfType<Fungus.Flowchart>() ?? Make<Fungus.Flowchart>("Flowchart");
-        Fungus.Block block = chart.gameObject.AddComponent<Fungus.Block>();
+        Flowchart chart = UnityEngine.Object.FindObjectOfType<Flowchart>() ?? Make<Flowchart>("Flowchart");
+        Block block = chart.gameObject.AddComponent<Block>();
         block.blockName = name;
         return block;
     }
 
-    protected static void SetBlockRunning(bool running) { Fungus.SayDialog.GetSayDialog().gameObject.SetActive(running); }
+    protected static void SetBlockRunning(bool running) { SayDialog.GetSayDialog().gameObject.SetActive(running); }
 
     protected static void Near(float expected, float actual, float tolerance = 0.01f)
     {

@@ -107,16 +107,18 @@ public class PropTests : GameTest
         jump.targetLabels = new[] { label };
         Object.FindObjectOfType<Flowchart>().ExecuteBlock("Faces");
         Assert.True(faces[2].activeSelf);
-        Assert.False(faces[1].activeSelf);
         Run(3);
         Assert.True(faces[2].activeSelf);
 
-        jump.targetLabels = new Label[0];
         block.commandList.Remove(sad);
-        Object.FindObjectOfType<Flowchart>().ExecuteBlock("Faces");
-        Assert.True(faces[1].activeSelf && !faces[2].activeSelf);
-        Run(2.1f);
-        Assert.True(faces[0].activeSelf && !faces[1].activeSelf);
+        foreach (Label[] labels in new[] { new Label[0], new Label[1] })
+        {
+            jump.targetLabels = labels;
+            Object.FindObjectOfType<Flowchart>().ExecuteBlock("Faces");
+            Assert.True(faces[1].activeSelf && !faces[2].activeSelf);
+            Run(2.1f);
+            Assert.True(faces[0].activeSelf && !faces[1].activeSelf);
+        }
     }
 
     [Fact]

@@ -25,7 +25,7 @@ namespace Fungus
 
 
             // Looks for the chosen label in this block and resumes just after it. If the label is
-            // not here, nothing continues.
+            // not here, it moves on to the next command.
             foreach (Command command in parentBlock.commandList)
             {
                 Label label = command as Label;
@@ -34,11 +34,11 @@ namespace Fungus
                     if(label == target)
                     {
                         Continue(label.commandIndex + 1);
-                        break;
+                        return;
                     }
                 }
             }
-
+            Continue();
         }
 
         public override string GetSummary()
