@@ -19,7 +19,7 @@ public class AmplitudeChecker : MonoBehaviour {
 		for (int i = 0; i < data.Length; i++) {
 			num += Mathf.Abs (data [i]);
 		}
-		RawAmplitude = num / (float)channels;
+		RawAmplitude = num / channels;
 		AdjustedAmplitude = RawAmplitude * Sensitivity;
 	}
 

@@ -8,7 +8,7 @@ public class ComputerInterface : MonoBehaviour
     /// <summary>
     /// Each entry becomes one button, and button i shows notes[i].
     /// </summary>
-    public Google2u.NoteData.rowIds[] notes;
+    public NoteData.rowIds[] notes;
     public Button interfaceButton;
     public Text contentText;
 
@@ -82,7 +82,7 @@ public class ComputerInterface : MonoBehaviour
 		
         for(int i = 0; i < notes.Length; ++i)
         {
-            GameObject createdButton = (GameObject)Instantiate(interfaceButton.gameObject);
+            GameObject createdButton = Instantiate(interfaceButton.gameObject);
             createdButton.transform.SetParent(interfaceButton.transform.parent);
 
             NoteDataRow row = NoteData.Instance.GetRow(notes[i]);

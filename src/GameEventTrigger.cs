@@ -18,7 +18,7 @@ public class GameEventTrigger : MonoBehaviour {
 
     void OnTriggerEnter(Collider c)
     {
-        if ((onlyPlayOnce && _hasPlayed))
+        if (onlyPlayOnce && _hasPlayed)
             return;
 
         // The layer matches when ORing its bit into the mask leaves the mask unchanged.
@@ -33,7 +33,7 @@ public class GameEventTrigger : MonoBehaviour {
 
     void OnTriggerExit(Collider c)
     {
-        if ((onlyPlayOnce && _hasPlayed))
+        if (onlyPlayOnce && _hasPlayed)
             return;
 
         if (c.CompareTag(checkTag) || (checkLayer && (checkLayerMask == (checkLayerMask | (1 << c.gameObject.layer)))))

@@ -54,7 +54,7 @@ public class GameManager : MonoBehaviour {
 
     public IEnumerator ExecuteBlockStep(int blockIndex)
     {
-        Flowchart f = FindObjectOfType<Fungus.Flowchart>();
+        Flowchart f = FindObjectOfType<Flowchart>();
         // blockIndex is a position in the flowchart's block-name list, found through
         // FindObjectOfType.
         f.ExecuteBlock(f.GetBlockNames()[blockIndex]);
@@ -211,10 +211,7 @@ public class GameManager : MonoBehaviour {
         if (!_transitioning)
         {
             _transitioning = true;
-            CameraFade.StartAlphaFade(Color.black, false, 2.0f, 0, new System.Action(() =>
-            {
-                OnFadeOutComplete();
-            }));
+            CameraFade.StartAlphaFade(Color.black, false, 2.0f, 0, OnFadeOutComplete);
         }
     }
     void OnFadeOutComplete()

@@ -8,9 +8,8 @@ public class HoverStabilizer : MonoBehaviour {
     public float stability = 0.5f;
     public float speed = 5;
 	void FixedUpdate () {
-        // 57.29578 converts radians to degrees. The up vector is rotated by the predicted spin,
-        // scaled by stability / speed.
-        Vector3 rotationVelocity = Quaternion.AngleAxis(GetComponent<Rigidbody>().angularVelocity.magnitude * 57.29578f * stability / speed, GetComponent<Rigidbody>().angularVelocity) * transform.up;
+        // The up vector is rotated by the predicted spin, in degrees, scaled by stability / speed.
+        Vector3 rotationVelocity = Quaternion.AngleAxis(GetComponent<Rigidbody>().angularVelocity.magnitude * Mathf.Rad2Deg * stability / speed, GetComponent<Rigidbody>().angularVelocity) * transform.up;
         Vector3 torqueVector = Vector3.Cross(rotationVelocity, Vector3.up);
         GetComponent<Rigidbody>().AddTorque(torqueVector * speed * speed);
     }

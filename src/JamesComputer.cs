@@ -100,7 +100,7 @@ public class JamesComputer : MonoBehaviour
         // used.
         memoryText.text = (availableMemory - currentUsedMemory).ToString() + "/" + availableMemory;
 
-        slider.value = (float)(availableMemory - currentUsedMemory);
+        slider.value = availableMemory - currentUsedMemory;
     }
 
     void Update()

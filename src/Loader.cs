@@ -8,8 +8,8 @@ public class Loader : MonoBehaviour {
 	//Resolution
 	public Transform resolutionPanel; //Panel to instantiate buttons to
 	public GameObject resoHolder; //Horizontal Resolution holder
-	public UnityEngine.UI.Button resolutionButtonTemplate; //Script for the button
-	private List<UnityEngine.UI.Button> resButtons; //Instantiated resolution Button references
+	public Button resolutionButtonTemplate; //Script for the button
+	private List<Button> resButtons; //Instantiated resolution Button references
 
 	public Toggle fullscreenToggle;
 	public int resWidth;
@@ -32,11 +32,11 @@ public class Loader : MonoBehaviour {
 	public string sceneToLoad; //Editor reference for the scene to load
 
 
-	Coroutine LoadingCoroutine;
+	Coroutine _loadingCoroutine;
 
 	void Start () {
 	
-		resButtons = new List<UnityEngine.UI.Button>();
+		resButtons = new List<Button>();
 
 		resoHolder.SetActive(false);
 
@@ -81,8 +81,8 @@ public class Loader : MonoBehaviour {
 		Resolution[] reso = Screen.resolutions; //Aggregate supported resolutions
 
 		for (int i = 0; i < reso.Length; ++i) {
-			UnityEngine.UI.Button newButton = Instantiate (resolutionButtonTemplate).GetComponent<UnityEngine.UI.Button> (); //Create new button instance
-			newButton.transform.SetParent (resolutionPanel); //Set it as child of holement panel
+			Button newButton = Instantiate (resolutionButtonTemplate); //Create new button instance
+			newButton.transform.SetParent (resolutionPanel); //Set it as child of resolution panel
 			newButton.transform.localPosition = Vector3.zero; //Reset local transform position
 			newButton.transform.localScale = Vector3.one; //Reset size (because why not)
 			newButton.GetComponentInChildren<Text> ().text = reso [i].width.ToString () + " x " + reso [i].height.ToString (); //Update the display text
@@ -91,7 +91,7 @@ public class Loader : MonoBehaviour {
 		}
 	}
 
-	public void OnResoButtonPress(UnityEngine.UI.Button b) {
+	public void OnResoButtonPress(Button b) {
 		// Relies on resButtons being built in the same order as Screen.resolutions. A button not
 		// in the list gives -1 and the array access throws.
 		int index = resButtons.IndexOf (b);
@@ -113,8 +113,8 @@ public class Loader : MonoBehaviour {
 	public void OnPressLogin() {
 		// Ignores repeated presses so only one load starts. The field is never cleared because the
 		// scene changes.
-		if (LoadingCoroutine == null) {
-			LoadingCoroutine = StartCoroutine (LoadLevel ());
+		if (_loadingCoroutine == null) {
+			_loadingCoroutine = StartCoroutine (LoadLevel ());
 		}
 	}
 
@@ -128,7 +128,7 @@ public class Loader : MonoBehaviour {
 
 
 	IEnumerator LoadLevel() {
-		Globals.sceneToLoad = sceneToLoad; //Cache scene to laod in globals
+		Globals.sceneToLoad = sceneToLoad; //Cache scene to load in globals
 		yield return 0;
 		Globals.hasPlayed = true;
 		UnityEngine.SceneManagement.SceneManager.LoadScene ("LoadingScreen"); //Use loading screen as a buffer to load level

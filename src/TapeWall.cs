@@ -65,7 +65,7 @@ public class TapeWall : MonoBehaviour {
 		textMeshCounter.text = currentTapes.ToString() + " / " + minTapesForMeter.ToString();
 
 		// Fill ratio, e.g. 3 of 5 tapes gives 0.6; the clamp caps it at 1 when over the target.
-		scale.y = (float)currentTapes / (float)minTapesForMeter;
+		scale.y = (float)currentTapes / minTapesForMeter;
 		scale.y = Mathf.Clamp01(scale.y);
 		meter.localScale = scale;
 

@@ -21,7 +21,7 @@ public class TrashTrigger : MonoBehaviour {
 		AudioClipUtil.PlayClipAtPoint(destructionClip, transform.position, Random.Range(0.75f, 1.25f), false, 1f);
 
 		// Physics objects are told before being destroyed so they can react to removal.
-		if((bool)obj.GetComponent<GucciPhysicsObject>()) {
+		if(obj.GetComponent<GucciPhysicsObject>()) {
 			obj.GetComponent<GucciPhysicsObject>().OnPlayerDestroy();
 		}
 

@@ -12,13 +12,13 @@ public class Utils : MonoBehaviour {
 	/// </summary>
 	public static Transform FindClosestTransformWithTag(Transform source, string tag) {
 
-		GameObject[] closestGameObjects = GameObject.FindGameObjectsWithTag(tag);
+		GameObject[] taggedObjects = GameObject.FindGameObjectsWithTag(tag);
 		GameObject closestGameObject = null;
 		float distance = Mathf.Infinity;
 		Vector3 position = source.position;
 
 		//Loop through them, work out which is the closest
-		foreach (GameObject gObject in closestGameObjects)
+		foreach (GameObject gObject in taggedObjects)
 		{
 			Vector3 diff = gObject.transform.position - position;
 			// Squared distance is enough for comparing and skips a square root.
@@ -79,9 +79,7 @@ public class Utils : MonoBehaviour {
 
 	public static void DrawCircle(Vector3 center, float radius) {
 
-		Vector3 pos;
-
-		pos = new Vector3();
+		Vector3 pos = new Vector3();
 
 		// (-1,-1,-1) marks that no previous point exists yet.
 		Vector3 prevPos = new Vector3(-1,-1,-1);
@@ -119,19 +117,19 @@ public class Utils : MonoBehaviour {
 
 		// Turns a forward unit vector by 180±angle degrees about Y to get the two head strokes
 		// pointing back.
-		var right = Quaternion.LookRotation(direction) * Quaternion.Euler(0, 180 + arrowHeadAngle, 0) * new Vector3(0, 0, 1);
-		var left = Quaternion.LookRotation(direction) * Quaternion.Euler(0, 180 - arrowHeadAngle, 0) * new Vector3(0, 0, 1);
+		var right = Quaternion.LookRotation(direction) * Quaternion.Euler(0, 180 + arrowHeadAngle, 0) * Vector3.forward;
+		var left = Quaternion.LookRotation(direction) * Quaternion.Euler(0, 180 - arrowHeadAngle, 0) * Vector3.forward;
 		Gizmos.DrawRay(pos + direction, right * arrowHeadLength);
 		Gizmos.DrawRay(pos + direction, left * arrowHeadLength);
 	}
 
 	public static void DrawArrowLine(Vector3 pos, Vector3 endPos, float arrowHeadLength = 0.25f, float arrowHeadAngle = 20.0f)
 	{
-		Vector3 dir = (endPos - pos);
+		Vector3 dir = endPos - pos;
 		Gizmos.DrawLine(pos, endPos);
 
-		var right = Quaternion.LookRotation(dir) * Quaternion.Euler(0, 180 + arrowHeadAngle, 0) * new Vector3(0, 0, 1);
-		var left = Quaternion.LookRotation(dir) * Quaternion.Euler(0, 180 - arrowHeadAngle, 0) * new Vector3(0, 0, 1);
+		var right = Quaternion.LookRotation(dir) * Quaternion.Euler(0, 180 + arrowHeadAngle, 0) * Vector3.forward;
+		var left = Quaternion.LookRotation(dir) * Quaternion.Euler(0, 180 - arrowHeadAngle, 0) * Vector3.forward;
 		Gizmos.DrawRay(endPos, right * arrowHeadLength);
 		Gizmos.DrawRay(endPos, left * arrowHeadLength);
 	}
@@ -223,17 +221,13 @@ public class Utils : MonoBehaviour {
 
 	public static bool IsBlockRunning() {
 
-		Flowchart fChart = GameObject.FindObjectOfType<Flowchart>();
-
 		// Treats an active say dialog as a running block.
-		return (SayDialog.GetSayDialog()).isActiveAndEnabled;
+		return SayDialog.GetSayDialog().isActiveAndEnabled;
 	}
 
 	public static string SetStringRichColor(string s, Color c) {
 		
-		string newStr = "<color=#" + ColorToHex((Color32)c) + ">" + s + "</color>";
-
-		return newStr;
+		return "<color=#" + ColorToHex(c) + ">" + s + "</color>";
 	}
 
 	/// <summary>
@@ -241,8 +235,7 @@ public class Utils : MonoBehaviour {
 	/// </summary>
 	public static string ColorToHex(Color32 color)
 	{
-		string hex = color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
-		return hex;
+		return color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
 	}
 
 	/// <summary>
@@ -250,9 +243,9 @@ public class Utils : MonoBehaviour {
 	/// </summary>
 	public static Color HexToColor(string hex)
 	{
-		byte r = byte.Parse(hex.Substring(0,2), System.Globalization.NumberStyles.HexNumber);
-		byte g = byte.Parse(hex.Substring(2,2), System.Globalization.NumberStyles.HexNumber);
-		byte b = byte.Parse(hex.Substring(4,2), System.Globalization.NumberStyles.HexNumber);
+		byte r = byte.Parse(hex.Substring(0,2), NumberStyles.HexNumber);
+		byte g = byte.Parse(hex.Substring(2,2), NumberStyles.HexNumber);
+		byte b = byte.Parse(hex.Substring(4,2), NumberStyles.HexNumber);
 		return new Color32(r,g,b, 255);
 
 	}
