@@ -2,13 +2,13 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 
 public class ForceOneEventSystem : MonoBehaviour {
-    EventSystem _e;
+    EventSystem _eventSystem;
     void Start()
     {
-        _e = FindObjectOfType<EventSystem>();
+        _eventSystem = FindObjectOfType<EventSystem>();
         // Removes this whole object when the EventSystem found first is not its own, so only one
         // stays active.
-        if(_e != GetComponent<EventSystem>())
+        if(_eventSystem != GetComponent<EventSystem>())
         {
             Debug.LogWarning("I WAS FORcED TO DELETE SELF BC THERS ANOTHER EVENTSYSTEM");
             Destroy(gameObject);

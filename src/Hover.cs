@@ -37,29 +37,29 @@ public class Hover : MonoBehaviour {
 
     void HoverUpdate()
     {
-        float hh = hoverHeight;
-        float w = Mathf.Sin(Time.time*wobbleSpeed);
+        float targetHeight = hoverHeight;
+        float wobble = Mathf.Sin(Time.time*wobbleSpeed);
 
         if (following)
         {
-            hh = followObject.transform.position.y + hoverHeight ;
+            targetHeight = followObject.transform.position.y + hoverHeight ;
 
             //lets see if theres ground
 
             float groundY = GetGroundHeight();
             // Rises over ground that is higher than the target plus the hover height.
-            if(groundY > hh)
+            if(groundY > targetHeight)
             {
-                hh = groundY + hoverHeight;
+                targetHeight = groundY + hoverHeight;
             }
         }
 
 
 
-        hh += (w*heightWobble);
+        targetHeight += (wobble*heightWobble);
         // Adds an extra downward push of 20% of the robot's weight, on top of normal gravity.
         Vector3 down = GetComponent<Rigidbody>().mass * Physics.gravity * 0.2f;
-        float relativeHeight = 0.0f + hh - transform.position.y;
+        float relativeHeight = targetHeight - transform.position.y;
         float f = relativeHeight * spring;
 
         // Damps vertical speed so the spring settles instead of bouncing.
